@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+
+namespace RENBERIO.Fatca.Helpers {
+  class ZipManager {
+
+    public static void CreateArchive(string inputFileName, string outputFileName) {
+
+      using (FileStream fs = new FileStream(outputFileName, FileMode.Create, FileAccess.Write))
+      using (ZipArchive archive = new ZipArchive(fs, ZipArchiveMode.Create)) {
+        string entryName = Path.GetFileName(inputFileName);
+        archive.CreateEntryFromFile(inputFileName, entryName, CompressionLevel.Optimal);
+      }
+    }
+
+    public static void UpdateArchive(string inputFileName, string outputFileName) {
+      using (FileStream fs = new FileStream(outputFileName, FileMode.Open, FileAccess.ReadWrite))
+      using (ZipArchive archive = new ZipArchive(fs, ZipArchiveMode.Update)) {
+        string entryName = Path.GetFileName(inputFileName);
+        archive.CreateEntryFromFile(inputFileName, entryName, CompressionLevel.Optimal);
+      }
+    }
+
+    public static List<string> ExtractArchive(string inputFileName, bool overrite) {
+      string zipFolderPath = Path.GetDirectoryName(inputFileName);
+      List<string> filesEntries = new List<string>();
+
+      // Open zip archive
+      using (ZipArchive archive = System.IO.Compression.ZipFile.Open(inputFileName, ZipArchiveMode.Update)) {
+        filesEntries = archive.Entries.Select(x => Path.Combine(zipFolderPath, x.FullName)).ToList();
+
+        if (overrite) {
+
+          foreach (ZipArchiveEntry entry in archive.Entries) {
+
+            string destinationPath = Path.Combine(zipFolderPath, entry.FullName);
+            string destinationDirectoryPath = Path.GetDirectoryName(destinationPath);
+
+            if (!Directory.Exists(destinationDirectoryPath))
+              Directory.CreateDirectory(destinationDirectoryPath);
+
+            // this is actually a folder, don't need to explicitly create because it will throw. simply skip.
+            if (entry.Name == "") {
+              continue;
+            }
+
+            entry.ExtractToFile(destinationPath, true);
+          }
+        }
+        else {
+          archive.ExtractToDirectory(zipFolderPath);
+        }
+      }
+
+      return filesEntries;
+    }
+
+    public static string ExtractArchive(string inputFileName, string outputFolder, bool overrite) {
+      string filename = Path.GetFileNameWithoutExtension(inputFileName);
+      string zipFolderPath = Path.Combine(outputFolder, filename);
+
+      // Open zip archive
+      using (ZipArchive archive = System.IO.Compression.ZipFile.Open(inputFileName, ZipArchiveMode.Update)) {
+        if (overrite) {
+          foreach (ZipArchiveEntry entry in archive.Entries) {
+
+            string destinationPath = Path.Combine(zipFolderPath, entry.FullName);
+            string destinationDirectoryPath = Path.GetDirectoryName(destinationPath);
+
+            if (!Directory.Exists(destinationDirectoryPath))
+              Directory.CreateDirectory(destinationDirectoryPath);
+
+            // this is actually a folder, don't need to explicitly create because it will throw. simply skip.
+            if (entry.Name == "") {
+              continue;
+            }
+
+            entry.ExtractToFile(destinationPath, true);
+          }
+        }
+        else {
+          archive.ExtractToDirectory(zipFolderPath);
+        }
+      }
+
+      return zipFolderPath;
+    }
+  }
+}
