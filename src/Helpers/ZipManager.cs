@@ -23,7 +23,7 @@ namespace RENBERIO.Fatca.Helpers {
       }
     }
 
-    public static List<string> ExtractArchive(string inputFileName, bool overrite) {
+    public static List<string> ExtractArchive(string inputFileName, bool overrite = true) {
       string zipFolderPath = Path.GetDirectoryName(inputFileName);
       List<string> filesEntries = new List<string>();
 
@@ -57,7 +57,7 @@ namespace RENBERIO.Fatca.Helpers {
       return filesEntries;
     }
 
-    public static string ExtractArchive(string inputFileName, string outputFolder, bool overrite) {
+    public static string ExtractArchive(string inputFileName, string outputFolder, bool overrite = true) {
       string filename = Path.GetFileNameWithoutExtension(inputFileName);
       string zipFolderPath = Path.Combine(outputFolder, filename);
 
