@@ -1,0 +1,87 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RENBERIO.Fatca.Tests
+{
+    public class VerifyXmlTests
+    {
+        private static readonly string Report = File.ReadAllText(Path.Combine(Ui.DataFolder, "report.xml"));
+
+        private static string Write(string content)
+        {
+            var path = Path.Combine(Ui.NewFolder(), "report.xml");
+            File.WriteAllText(path, content);
+            return path;
+        }
+
+        private static ListViewItem[] Items(VerifyXmlForm form)
+        {
+            return Ui.Get<ListView>(form, "lvErrors").Items.Cast<ListViewItem>().ToArray();
+        }
+
+        [Fact]
+        public void SignXml_BrokenReport_ShowsErrorsAndNoStopsBeforeAnyFile()
+        {
+            var broken = Report.Replace("<sfa:MessageRefId>RU2025-A1B2C3-0001</sfa:MessageRefId>", "")
+                .Replace("<sfa:ReportingPeriod>2025-12-31<", "<sfa:ReportingPeriod>31.12.2025<");
+            var output = Ui.NewFolder();
+            using (var form = Ui.ShowMainForm())
+            {
+                Ui.Get<TextBox>(form, "txtXmlFile").Text = Write(broken);
+                Ui.Get<TextBox>(form, "txtOutputFolder").Text = output;
+                Ui.Get<TextBox>(form, "txtSenderCert").Text = "sender";
+                Ui.Get<TextBox>(form, "txtReceiverCert").Text = "receiver";
+                Ui.Get<MaskedTextBox>(form, "txbTaxYear").Text = "2025";
+                string[] errors = null;
+
+                var messages = Ui.Run(() => Ui.Click(form, "btnSignXML_Click"),
+                    Ui.Inspect(dialog => errors = Items((VerifyXmlForm)dialog).Select(i => i.Text + " " + i.SubItems[3].Text).ToArray(), DialogResult.OK),
+                    Ui.Reply(DialogResult.No));
+
+                Assert.Contains(errors, e => e.StartsWith("Ошибка") && e.Contains("MessageRefId"));
+                Assert.Contains(errors, e => e.StartsWith("Ошибка") && e.Contains("ReportingPeriod"));
+                Assert.Contains("содержит ошибки или предупреждения", messages.Single());
+                Assert.Empty(Directory.GetFileSystemEntries(output));
+            }
+        }
+
+        [Fact]
+        public void VerifyFatcaXml_ValidReport_IsTrueWithEmptyList()
+        {
+            using (var form = new VerifyXmlForm())
+            {
+                Assert.True(form.VerifyFatcaXml(Path.Combine(Ui.DataFolder, "report.xml")));
+                Assert.Empty(Items(form));
+            }
+        }
+
+        [Fact]
+        public void VerifyFatcaXml_ElementOutOfOrder_GivesErrorWithItsLine()
+        {
+            var lines = Report.Split('\n').ToList();
+            var messageType = lines.FindIndex(l => l.Contains("<sfa:MessageType>"));
+            var moved = lines[messageType];
+            lines.RemoveAt(messageType);
+            lines.Insert(messageType - 2, moved);
+            using (var form = new VerifyXmlForm())
+            {
+                Assert.False(form.VerifyFatcaXml(Write(string.Join("\n", lines))));
+                var item = Items(form).First();
+                Assert.Equal("Ошибка", item.Text);
+                Assert.Equal((messageType - 1).ToString(), item.SubItems[1].Text);
+            }
+        }
+
+        [Fact]
+        public void VerifyFatcaXml_NotWellFormed_GivesErrorNotException()
+        {
+            using (var form = new VerifyXmlForm())
+            {
+                Assert.False(form.VerifyFatcaXml(Write("<ftc:FATCA_OECD xmlns:ftc=\"urn:oecd:ties:fatca:v2\"><open>")));
+                Assert.Equal("Ошибка", Items(form).Last().Text);
+            }
+        }
+    }
+}
