@@ -73,6 +73,7 @@ namespace RENBERIO.Fatca
             this.txtReadme.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.txtReadme.Size = new System.Drawing.Size(460, 200);
             this.txtReadme.TabIndex = 2;
+            this.txtReadme.TabStop = false;
             // 
             // btnOk
             // 

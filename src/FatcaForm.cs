@@ -284,7 +284,7 @@ namespace RENBERIO.Fatca
                 XmlWriter w = null;
                 
                 string send_time = "";
-                send_time = DateTime.Now.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ssZ");
+                send_time = DateTime.UtcNow.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ssZ");
                
                 try
                 {

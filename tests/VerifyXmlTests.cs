@@ -40,8 +40,9 @@ namespace RENBERIO.Fatca.Tests
                     Ui.Inspect(dialog => errors = Items((VerifyXmlForm)dialog).Select(i => i.Text + " " + i.SubItems[3].Text).ToArray(), DialogResult.OK),
                     Ui.Reply(DialogResult.No));
 
-                Assert.Contains(errors, e => e.StartsWith("Ошибка") && e.Contains("MessageRefId"));
-                Assert.Contains(errors, e => e.StartsWith("Ошибка") && e.Contains("ReportingPeriod"));
+                // The validator skips the rest of MessageSpec after its first structural error, so the
+                // missing MessageRefId is the error reported, found at ReportingPeriod.
+                Assert.Contains(errors, e => e.StartsWith("Ошибка") && e.Contains("'ReportingPeriod'") && e.Contains("MessageRefId"));
                 Assert.Contains("содержит ошибки или предупреждения", messages.Single());
                 Assert.Empty(Directory.GetFileSystemEntries(output));
             }
@@ -58,19 +59,29 @@ namespace RENBERIO.Fatca.Tests
         }
 
         [Fact]
-        public void VerifyFatcaXml_ElementOutOfOrder_GivesErrorWithItsLine()
+        public void VerifyFatcaXml_ElementOutOfOrderOrValueNotADate_GivesErrorWithItsLine()
         {
             var lines = Report.Split('\n').ToList();
             var messageType = lines.FindIndex(l => l.Contains("<sfa:MessageType>"));
             var moved = lines[messageType];
             lines.RemoveAt(messageType);
             lines.Insert(messageType - 2, moved);
-            using (var form = new VerifyXmlForm())
+            var period = Report.Split('\n').ToList().FindIndex(l => l.Contains("<sfa:ReportingPeriod>"));
+            var cases = new[]
             {
-                Assert.False(form.VerifyFatcaXml(Write(string.Join("\n", lines))));
-                var item = Items(form).First();
-                Assert.Equal("Ошибка", item.Text);
-                Assert.Equal((messageType - 1).ToString(), item.SubItems[1].Text);
+                new { Content = string.Join("\n", lines), Line = messageType - 1, Text = "'MessageType'" },
+                new { Content = Report.Replace("2025-12-31<", "31.12.2025<"), Line = period + 1, Text = "'31.12.2025'" }
+            };
+            foreach (var test in cases)
+            {
+                using (var form = new VerifyXmlForm())
+                {
+                    Assert.False(form.VerifyFatcaXml(Write(test.Content)));
+                    var item = Items(form).Single();
+                    Assert.Equal("Ошибка", item.Text);
+                    Assert.Equal(test.Line.ToString(), item.SubItems[1].Text);
+                    Assert.Contains(test.Text, item.SubItems[3].Text);
+                }
             }
         }
 
