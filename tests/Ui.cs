@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using Xunit;
@@ -171,13 +172,50 @@ namespace RENBERIO.Fatca.Tests
             foreach (var name in new[] { "sender", "receiver" })
             {
                 var cn = name == "sender" ? Sender : Receiver;
-                Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -keyout {name}.key -out {name}.pem -days 365 -subj \"/CN={cn}\"");
-                Run("openssl", $"pkcs12 -export -in {name}.pem -inkey {name}.key -out {name}.pfx -passout pass:{Password} -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
-                Run("openssl", $"x509 -in {name}.pem -outform der -out {name}.cer");
+                // Mono reads some generated RSA keys wrongly, so a key is made again until its
+                // certificate, as the program gets it, encrypts and decrypts.
+                for (var attempt = 1; ; attempt++)
+                {
+                    Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -keyout {name}.key -out {name}.pem -days 365 -subj \"/CN={cn}\"");
+                    Run("openssl", $"pkcs12 -export -in {name}.pem -inkey {name}.key -out {name}.pfx -passout pass:{Password} -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1");
+                    Run("openssl", $"x509 -in {name}.pem -outform der -out {name}.cer");
+                    var certificate = new X509Certificate2(Path.Combine(Folder, name + ".pfx"), Password);
+                    using (var store = new X509Store(StoreName.My))
+                    {
+                        if (name == "sender")
+                        {
+                            Run("certmgr", $"-add -c -p {Password} My sender.pfx");
+                            store.Open(OpenFlags.ReadWrite);
+                            certificate = store.Certificates.Find(X509FindType.FindByThumbprint, certificate.Thumbprint, false)[0];
+                        }
+                        if (Works(certificate))
+                        {
+                            break;
+                        }
+                        if (name == "sender")
+                        {
+                            store.Remove(certificate);
+                        }
+                    }
+                    Assert.True(attempt < 10, "no usable key for " + cn);
+                }
                 Run("certmgr", $"-add -c AddressBook {name}.cer");
             }
-            Run("certmgr", $"-add -c -p {Password} My sender.pfx");
             _made = true;
+        }
+
+        private static bool Works(X509Certificate2 certificate)
+        {
+            try
+            {
+                var data = Enumerable.Range(0, 48).Select(i => (byte)i).ToArray();
+                var encrypted = ((RSA)certificate.PublicKey.Key).Encrypt(data, RSAEncryptionPadding.Pkcs1);
+                return certificate.HasPrivateKey && ((RSA)certificate.PrivateKey).Decrypt(encrypted, RSAEncryptionPadding.Pkcs1).SequenceEqual(data);
+            }
+            catch (CryptographicException)
+            {
+                return false;
+            }
         }
 
         private static void Run(string program, string arguments)
