@@ -21,13 +21,6 @@ namespace RENBERIO.Fatca.Tests
             return File.ReadAllText(Path.Combine(Ui.DataFolder, name));
         }
 
-        private static string Write(string name, string content)
-        {
-            var path = Path.Combine(Ui.NewFolder(), name);
-            File.WriteAllText(path, content);
-            return path;
-        }
-
         [Theory]
         [InlineData("notification-valid.xml", "NVF", "Вы зашифровали НВФ или НВФ-nil!.", "Уведомление IRS: Id NOTIF-VALID-0001 от 02.03.2026 08:15:30.")]
         [InlineData("notification-valid.xml", "NIM", "Вы зашифровали фатка-валид!.", "Уведомление IRS: Id NOTIF-VALID-0001 от 02.03.2026 08:15:30.")]
@@ -39,7 +32,7 @@ namespace RENBERIO.Fatca.Tests
             using (var form = Ui.ShowMainForm())
             {
                 Ui.Click(form, "miFrom_Click");
-                Ui.Set(form, "_notificationPath", Write(sample, content));
+                Ui.Set(form, "_notificationPath", Ui.WriteFile(sample, content));
 
                 Assert.False((bool)Ui.Call(form, "DeserializeNotification"));
                 Assert.Equal(title, Ui.Get<Label>(form, "lbNotificationType").Text);
@@ -53,7 +46,7 @@ namespace RENBERIO.Fatca.Tests
         {
             using (var form = Ui.ShowMainForm())
             {
-                Ui.Set(form, "_notificationPath", Write("other.xml", "<root/>"));
+                Ui.Set(form, "_notificationPath", Ui.WriteFile("other.xml", "<root/>"));
                 object result = null;
 
                 var messages = Ui.Run(() => result = Ui.Call(form, "DeserializeNotification"), Ui.Reply(DialogResult.OK));

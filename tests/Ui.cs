@@ -143,6 +143,14 @@ namespace RENBERIO.Fatca.Tests
             Directory.CreateDirectory(path);
             return path;
         }
+
+        /// <summary>Writes the content into a file of this name in a new folder.</summary>
+        public static string WriteFile(string name, string content)
+        {
+            var path = Path.Combine(NewFolder(), name);
+            File.WriteAllText(path, content);
+            return path;
+        }
     }
 
     /// <summary>

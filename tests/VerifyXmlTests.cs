@@ -9,13 +9,6 @@ namespace RENBERIO.Fatca.Tests
     {
         private static readonly string Report = File.ReadAllText(Path.Combine(Ui.DataFolder, "report.xml"));
 
-        private static string Write(string content)
-        {
-            var path = Path.Combine(Ui.NewFolder(), "report.xml");
-            File.WriteAllText(path, content);
-            return path;
-        }
-
         private static ListViewItem[] Items(VerifyXmlForm form)
         {
             return Ui.Get<ListView>(form, "lvErrors").Items.Cast<ListViewItem>().ToArray();
@@ -29,7 +22,7 @@ namespace RENBERIO.Fatca.Tests
             var output = Ui.NewFolder();
             using (var form = Ui.ShowMainForm())
             {
-                Ui.Get<TextBox>(form, "txtXmlFile").Text = Write(broken);
+                Ui.Get<TextBox>(form, "txtXmlFile").Text = Ui.WriteFile("report.xml", broken);
                 Ui.Get<TextBox>(form, "txtOutputFolder").Text = output;
                 Ui.Get<TextBox>(form, "txtSenderCert").Text = "sender";
                 Ui.Get<TextBox>(form, "txtReceiverCert").Text = "receiver";
@@ -76,7 +69,7 @@ namespace RENBERIO.Fatca.Tests
             {
                 using (var form = new VerifyXmlForm())
                 {
-                    Assert.False(form.VerifyFatcaXml(Write(test.Content)));
+                    Assert.False(form.VerifyFatcaXml(Ui.WriteFile("report.xml", test.Content)));
                     var item = Items(form).Single();
                     Assert.Equal("Ошибка", item.Text);
                     Assert.Equal(test.Line.ToString(), item.SubItems[1].Text);
@@ -90,7 +83,7 @@ namespace RENBERIO.Fatca.Tests
         {
             using (var form = new VerifyXmlForm())
             {
-                Assert.False(form.VerifyFatcaXml(Write("<ftc:FATCA_OECD xmlns:ftc=\"urn:oecd:ties:fatca:v2\"><open>")));
+                Assert.False(form.VerifyFatcaXml(Ui.WriteFile("report.xml", "<ftc:FATCA_OECD xmlns:ftc=\"urn:oecd:ties:fatca:v2\"><open>")));
                 Assert.Equal("Ошибка", Items(form).Last().Text);
             }
         }
