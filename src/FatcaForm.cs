@@ -178,7 +178,9 @@ namespace RENBERIO.Fatca
                 // normal path signs the file bytes unchanged.
                 if (cbMakeFileTest.Checked)
                 {
-                        var document = XDocument.Load(XmlReader.Create(File.OpenRead(this.txtXmlFile.Text)));
+                        XDocument document;
+                        using (var reader = XmlReader.Create(File.OpenRead(this.txtXmlFile.Text), new XmlReaderSettings { CloseInput = true }))
+                            document = XDocument.Load(reader);
                         var elements = document.Descendants()
                             .Where(el => el.Value == "FATCA1" ||
                             el.Value == "FATCA2" ||
@@ -231,7 +233,7 @@ namespace RENBERIO.Fatca
                 File.WriteAllBytes(fileForSign, signedXML);
 
                 // подписанный XML-файл запаковываем в архив
-                var archiveWithSingleSignedXml = fileForSign.Replace(".xml", ".zip");
+                var archiveWithSingleSignedXml = Path.ChangeExtension(fileForSign, ".zip");
                 ZipManager.CreateArchive(fileForSign, archiveWithSingleSignedXml);
 
                 #endregion 
@@ -247,7 +249,7 @@ namespace RENBERIO.Fatca
                 // Stripping ".zip" gives the encrypted payload a name with no extension, e.g.
                 // report_Payload.zip becomes report_Payload. The decryption tab looks up files by
                 // the same "*_Payload" and "*_Key" endings.
-                var archiveWithSingleSignedXml_Slided = archiveWithSingleSignedXml.Replace(".zip", "");
+                var archiveWithSingleSignedXml_Slided = Path.ChangeExtension(archiveWithSingleSignedXml, null);
                 var singlePackageArchive = archiveWithSingleSignedXml_Slided;
 
                 // шифруем архив с подписанным XML
@@ -514,7 +516,14 @@ namespace RENBERIO.Fatca
                     this.txtNotificationFolder.Text = string.Empty;
                     this.btnNotifyCert.Enabled = false;
 
-                    DeserializeNotification();
+                    try
+                    {
+                        DeserializeNotification();
+                    }
+                    catch (Exception ex)
+                    {
+                        ex.DisplayException("Обработка уведомления от IRS");
+                    }
                     return;
                 }
             }

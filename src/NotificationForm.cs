@@ -70,6 +70,7 @@ namespace RENBERIO.Fatca
 
         private void btnArch_Click(object sender, EventArgs e)
         {
+            DirectoryInfo tempDir = null;
             try
             {
                 FolderBrowserDialog foldBrowseDlg = new FolderBrowserDialog();
@@ -80,7 +81,7 @@ namespace RENBERIO.Fatca
                     // A new directory with a random name is used because CreateFromDirectory packs
                     // everything in the folder. Only the two files written below should end up in
                     // the archive.
-                    DirectoryInfo tempDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+                    tempDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
 
                     if (Directory.Exists(tempDir.FullName))
                     {
@@ -145,6 +146,13 @@ namespace RENBERIO.Fatca
                 // and the user can try again.
                 MessageBox.Show("Ошибка при выгрузке уведомления и его перевода:\n" + exception.Message, this.Text,
                     MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
+            finally
+            {
+                if (tempDir != null)
+                {
+                    tempDir.Delete(true);
+                }
             }
         }
 

@@ -58,6 +58,20 @@ namespace RENBERIO.Fatca.Tests
         }
 
         [Fact]
+        public void BrowseNotification_MalformedXml_ShowsErrorInsteadOfThrowing()
+        {
+            using (var form = Ui.ShowMainForm())
+            {
+                var broken = Ui.WriteFile("broken.xml", "<FATCAValidFileNotification");
+
+                var messages = Ui.Run(() => Ui.Click(form, "btnBrowseNotificationZip_Click"), Ui.OpenFile(Ui.Get<OpenFileDialog>(form, "dlgOpen"), broken), Ui.Reply(DialogResult.OK));
+
+                Assert.Single(messages);
+                Assert.False(Ui.Get<Button>(form, "btnViewNotification").Visible);
+            }
+        }
+
+        [Fact]
         public void NotificationTypes_ReadSamplesAndRoundTrip()
         {
             var valid = FATCAValidFileNotificationType.FromXmlString(Sample("notification-valid.xml"));
@@ -108,6 +122,7 @@ namespace RENBERIO.Fatca.Tests
             Assert.Null(FatcaNotifyCodeDictionary.TryGetValue("nsv"));
             Assert.Null(FatcaNotifyCodeDictionary.TryGetValue(" "));
             Assert.Equal("Ошибка в отчете по счетам", FatcaRecordLevelError.TryGetValue("8007").BriefDescription);
+            Assert.Equal("Дублированная запись сводного отчета", FatcaRecordLevelError.TryGetValue("8002").BriefDescription);
             Assert.Null(FatcaRecordLevelError.TryGetValue("NVF"));
             Assert.Null(FatcaRecordLevelError.TryGetValue(null));
         }

@@ -177,6 +177,40 @@ namespace RENBERIO.Fatca.Tests
             }
         }
 
+        [Theory]
+        [InlineData("../escaped_Key", "notice_Payload.xml")]
+        [InlineData("notice_Key", "../escaped.xml")]
+        public void DecryptZip_EntryLeadingOutOfItsFolder_IsRefused(string keyEntry, string notificationEntry)
+        {
+            var work = Ui.NewFolder();
+            var key = AesManager.GenerateRandomKey(32);
+            var iv = AesManager.GenerateRandomKey(16);
+            using (var zip = ZipFile.Open(Path.Combine(work, "payload.zip"), ZipArchiveMode.Create))
+            {
+                zip.CreateEntryFromFile(Path.Combine(Ui.DataFolder, "notification-valid.xml"), notificationEntry);
+            }
+            AesManager.EncryptFile(Path.Combine(work, "payload.zip"), Path.Combine(work, "notice_Payload"), key, iv);
+            AesManager.EncryptAesKey(key, iv, Certificates.SenderWithKey, Path.Combine(work, "notice_Key"));
+            var package = Path.Combine(work, "notice.zip");
+            using (var zip = ZipFile.Open(package, ZipArchiveMode.Create))
+            {
+                zip.CreateEntryFromFile(Path.Combine(work, "notice_Key"), keyEntry);
+                zip.CreateEntryFromFile(Path.Combine(work, "notice_Payload"), "notice_Payload");
+            }
+            var folder = Ui.NewFolder();
+            using (var form = Ui.ShowMainForm())
+            {
+                Ui.Get<TextBox>(form, "txtNotificationZip").Text = package;
+                Ui.Get<TextBox>(form, "txtNotificationFolder").Text = folder;
+                Ui.Run(() => Ui.Click(form, "btnBrowseRecCert_Click"), Ui.Choose(Certificates.Sender));
+
+                var messages = Ui.Run(() => Ui.Click(form, "btnDecryptZip_Click"), Ui.Reply(DialogResult.OK));
+
+                Assert.Contains("за пределы папки", messages.Single());
+                Assert.Empty(Directory.GetFiles(folder, "escaped*"));
+            }
+        }
+
         [Fact]
         public void Signature_NoLongerVerifiesOnceReportChanges()
         {

@@ -96,6 +96,17 @@ namespace RENBERIO.Fatca.Tests
             };
         }
 
+        /// <summary>Answers this open-file dialog with this file, typed into its name box.</summary>
+        public static Func<Form, bool> OpenFile(FileDialog dialog, string path)
+        {
+            return form =>
+            {
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = path;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                return true;
+            };
+        }
+
         public static Func<Form, bool> Inspect(Action<Form> check, DialogResult result)
         {
             return form => { check(form); form.DialogResult = result; return true; };

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -28,14 +29,16 @@ namespace RENBERIO.Fatca.Helpers {
       List<string> filesEntries = new List<string>();
 
       // Open zip archive
-      using (ZipArchive archive = System.IO.Compression.ZipFile.Open(inputFileName, ZipArchiveMode.Update)) {
+      using (ZipArchive archive = System.IO.Compression.ZipFile.Open(inputFileName, ZipArchiveMode.Read)) {
         filesEntries = archive.Entries.Select(x => Path.Combine(zipFolderPath, x.FullName)).ToList();
 
         if (overrite) {
 
           foreach (ZipArchiveEntry entry in archive.Entries) {
 
-            string destinationPath = Path.Combine(zipFolderPath, entry.FullName);
+            string destinationPath = Path.GetFullPath(Path.Combine(zipFolderPath, entry.FullName));
+            if (!destinationPath.StartsWith(Path.GetFullPath(zipFolderPath + Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
+              throw new IOException($"Элемент архива {entry.FullName} ведет за пределы папки {zipFolderPath}.");
             string destinationDirectoryPath = Path.GetDirectoryName(destinationPath);
 
             if (!Directory.Exists(destinationDirectoryPath))
@@ -62,11 +65,13 @@ namespace RENBERIO.Fatca.Helpers {
       string zipFolderPath = Path.Combine(outputFolder, filename);
 
       // Open zip archive
-      using (ZipArchive archive = System.IO.Compression.ZipFile.Open(inputFileName, ZipArchiveMode.Update)) {
+      using (ZipArchive archive = System.IO.Compression.ZipFile.Open(inputFileName, ZipArchiveMode.Read)) {
         if (overrite) {
           foreach (ZipArchiveEntry entry in archive.Entries) {
 
-            string destinationPath = Path.Combine(zipFolderPath, entry.FullName);
+            string destinationPath = Path.GetFullPath(Path.Combine(zipFolderPath, entry.FullName));
+            if (!destinationPath.StartsWith(Path.GetFullPath(zipFolderPath + Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
+              throw new IOException($"Элемент архива {entry.FullName} ведет за пределы папки {zipFolderPath}.");
             string destinationDirectoryPath = Path.GetDirectoryName(destinationPath);
 
             if (!Directory.Exists(destinationDirectoryPath))
