@@ -36,9 +36,7 @@ namespace RENBERIO.Fatca.Helpers {
 
           foreach (ZipArchiveEntry entry in archive.Entries) {
 
-            string destinationPath = Path.GetFullPath(Path.Combine(zipFolderPath, entry.FullName));
-            if (!destinationPath.StartsWith(Path.GetFullPath(zipFolderPath + Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
-              throw new IOException($"Элемент архива {entry.FullName} ведет за пределы папки {zipFolderPath}.");
+            string destinationPath = EntryPath(zipFolderPath, entry);
             string destinationDirectoryPath = Path.GetDirectoryName(destinationPath);
 
             if (!Directory.Exists(destinationDirectoryPath))
@@ -69,9 +67,7 @@ namespace RENBERIO.Fatca.Helpers {
         if (overrite) {
           foreach (ZipArchiveEntry entry in archive.Entries) {
 
-            string destinationPath = Path.GetFullPath(Path.Combine(zipFolderPath, entry.FullName));
-            if (!destinationPath.StartsWith(Path.GetFullPath(zipFolderPath + Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
-              throw new IOException($"Элемент архива {entry.FullName} ведет за пределы папки {zipFolderPath}.");
+            string destinationPath = EntryPath(zipFolderPath, entry);
             string destinationDirectoryPath = Path.GetDirectoryName(destinationPath);
 
             if (!Directory.Exists(destinationDirectoryPath))
@@ -91,6 +87,16 @@ namespace RENBERIO.Fatca.Helpers {
       }
 
       return zipFolderPath;
+    }
+
+    /// <summary>
+    /// Full path of the entry in the folder; an entry that leads out of the folder is refused.
+    /// </summary>
+    private static string EntryPath(string zipFolderPath, ZipArchiveEntry entry) {
+      string destinationPath = Path.GetFullPath(Path.Combine(zipFolderPath, entry.FullName));
+      if (!destinationPath.StartsWith(Path.GetFullPath(zipFolderPath + Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
+        throw new IOException($"Элемент архива {entry.FullName} ведет за пределы папки {zipFolderPath}.");
+      return destinationPath;
     }
   }
 }
