@@ -206,9 +206,9 @@ namespace RENBERIO.Fatca
                                     break;
                             }
                         }
-                        var se = new MemoryStream();
-                        document.Save(se);
-                    xmlContent = se.ToArray();
+                        var outputStream = new MemoryStream();
+                        document.Save(outputStream);
+                    xmlContent = outputStream.ToArray();
                 }
                 else {
                     xmlContent = File.ReadAllBytes(this.txtXmlFile.Text);
@@ -240,53 +240,52 @@ namespace RENBERIO.Fatca
 
                 #region Шифруем файл
 
-                // A fresh key and salt are generated for every package. The key is
-                // AesManager.KeySize / 8 bytes and the salt 16 bytes. Both are later encrypted
+                // A fresh key and IV are generated for every package. The key is
+                // AesManager.KeySize / 8 bytes and the IV 16 bytes. Both are later encrypted
                 // together for each certificate.
-                var hash = AesManager.GenerateRandomKey(AesManager.KeySize / 8);
-                var salt = AesManager.GenerateRandomKey(16);
+                var aesKey = AesManager.GenerateRandomKey(AesManager.KeySize / 8);
+                var aesIv = AesManager.GenerateRandomKey(16);
 
                 // Stripping ".zip" gives the encrypted payload a name with no extension, e.g.
                 // report_Payload.zip becomes report_Payload. The decryption tab looks up files by
                 // the same "*_Payload" and "*_Key" endings.
-                var archiveWithSingleSignedXml_Slided = Path.ChangeExtension(archiveWithSingleSignedXml, null);
-                var singlePackageArchive = archiveWithSingleSignedXml_Slided;
+                var encryptedFile = Path.ChangeExtension(archiveWithSingleSignedXml, null);
+                var singlePackageArchive = encryptedFile;
 
                 // шифруем архив с подписанным XML
-                AesManager.EncryptFile(archiveWithSingleSignedXml, archiveWithSingleSignedXml_Slided, hash, salt);
+                AesManager.EncryptFile(archiveWithSingleSignedXml, encryptedFile, aesKey, aesIv);
 
                 //  для IRS
-                archiveWithSingleSignedXml_Slided = Path.GetDirectoryName(archiveWithSingleSignedXml) + @"\000000.00000.TA.840_Key";
-                // The same key and salt are encrypted with the receiver certificate into a file
+                encryptedFile = Path.GetDirectoryName(archiveWithSingleSignedXml) + @"\000000.00000.TA.840_Key";
+                // The same key and IV are encrypted with the receiver certificate into a file
                 // that goes into the package.
-                AesManager.EncryptAesKey(hash, salt, this._receiverCert, archiveWithSingleSignedXml_Slided);
+                AesManager.EncryptAesKey(aesKey, aesIv, this._receiverCert, encryptedFile);
 
-                var d_yake = DateTime.UtcNow;
+                var packTime = DateTime.UtcNow;
                 // The stamp is 19 characters from the UTC clock with a literal T and Z, followed
                 // by "_" and the report name, e.g. the 19-character stamp plus "_ABC". It names
                 // both SenderFileId and the outgoing zip, so two runs in the same millisecond on
                 // the same report would produce the same name.
-                var packName = d_yake.ToString("yyyyMMddTHHmmssfffZ") + "_" + filenameNoPath;
+                var packName = packTime.ToString("yyyyMMddTHHmmssfffZ") + "_" + filenameNoPath;
 
                 // Для отправителя
                 //  архив для отсылает самому себе
                 var returnToSenderKeyFile = outputFolder + @"\"
                     + packName + "_Key_Sender";
 
-                // A second copy of the key and salt is encrypted with the sender's own
+                // A second copy of the key and IV is encrypted with the sender's own
                 // certificate. It lets the sender decrypt this package later. It stays beside the
                 // package and is never added to the zip.
-                AesManager.EncryptAesKey(hash, salt, this._senderCert, returnToSenderKeyFile);
+                AesManager.EncryptAesKey(aesKey, aesIv, this._senderCert, returnToSenderKeyFile);
                 #endregion
 
                 #region Формируем файл метаданных
                 signedXML = null;
-                salt = null;
-                hash = null;
+                aesIv = null;
+                aesKey = null;
                 XmlWriter w = null;
                 
-                string send_time = "";
-                send_time = DateTime.UtcNow.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ssZ");
+                string send_time = DateTime.UtcNow.ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ssZ");
                
                 try
                 {
@@ -343,7 +342,7 @@ namespace RENBERIO.Fatca
                     // are left outside it.
                     var metadataArchivePath = outputFolder + @"\" + packName + ".zip";
                     ZipManager.CreateArchive(reportMetaFilePath, metadataArchivePath);
-                    ZipManager.UpdateArchive(archiveWithSingleSignedXml_Slided, metadataArchivePath);
+                    ZipManager.UpdateArchive(encryptedFile, metadataArchivePath);
                     ZipManager.UpdateArchive(singlePackageArchive, metadataArchivePath);
 
                     // Deleting also removes the sender key file, so no local copy of the session
@@ -351,7 +350,7 @@ namespace RENBERIO.Fatca
                     if (cbDeleteWorkFiles.Checked)
                     {
                         DeleteWorkFile(reportMetaFilePath);
-                        DeleteWorkFile(archiveWithSingleSignedXml_Slided);
+                        DeleteWorkFile(encryptedFile);
                         DeleteWorkFile(singlePackageArchive);
                         DeleteWorkFile(archiveWithSingleSignedXml);
                         DeleteWorkFile(fileForSign);
@@ -367,7 +366,7 @@ namespace RENBERIO.Fatca
                             string tableContent = CreateTableOfContent(packName + ".zip",
                                 fileForSign,
                                 archiveWithSingleSignedXml,
-                                archiveWithSingleSignedXml_Slided,
+                                encryptedFile,
                                 singlePackageArchive,
                                 reportMetaFilePath,
                                 returnToSenderKeyFile,
@@ -434,7 +433,7 @@ namespace RENBERIO.Fatca
             }
             catch (Exception ex)
             {
-                ex.DisplayException(this.Text);;
+                ex.DisplayException(this.Text);
             }
         }
 
@@ -550,7 +549,7 @@ namespace RENBERIO.Fatca
 
         /// <summary>
         /// Decrypts a notification archive. It extracts the outer zip, decrypts the AES key and
-        /// salt with the chosen certificate, decrypts the payload into an inner zip, extracts that,
+        /// IV with the chosen certificate, decrypts the payload into an inner zip, extracts that,
         /// and loads the first XML inside.
         /// </summary>
         private void btnDecryptZip_Click(object sender, EventArgs e)
@@ -670,27 +669,26 @@ namespace RENBERIO.Fatca
             filenameZipEncrypted = zipEncr[0]; 
             
             byte[] fileKeyZip = null;
-            byte[] hash = null;
-            byte[] salt = null;
+            byte[] aesKey = null;
+            byte[] aesIv = null;
             try
             {
                 fileKeyZip = File.ReadAllBytes(filenameKeyZipEncrypted);
 
-                hash = AesManager.DecryptAesKey(fileKeyZip, this._notifyReceiverCert);
-                salt = AesManager.GenerateRandomKey(16, true);
+                aesKey = AesManager.DecryptAesKey(fileKeyZip, this._notifyReceiverCert);
 
-                // The decrypted blob is read as a 32-byte AES key followed by a 16-byte salt. For
-                // a 48-byte blob, bytes 0–31 become the key and bytes 32–47 the salt. Take does
-                // not throw on a short blob; it just returns a shorter salt. The salt must be
-                // sliced before hash is cut down on the next line, because both read the same
+                // The decrypted blob is read as a 32-byte AES key followed by a 16-byte IV. For
+                // a 48-byte blob, bytes 0–31 become the key and bytes 32–47 the IV. Take does
+                // not throw on a short blob; it just returns a shorter IV. The IV must be
+                // sliced before aesKey is cut down on the next line, because both read the same
                 // array and Skip(32) on the cut array would return nothing.
-                salt = hash.Skip(32).Take(16).ToArray();
-                hash = hash.Take(32).ToArray();
+                aesIv = aesKey.Skip(AesManager.KeySize / 8).Take(16).ToArray();
+                aesKey = aesKey.Take(AesManager.KeySize / 8).ToArray();
 
                 // decrypt: 2nd archive - zip - decrypted
                 var decryptedZipfilename = Path.Combine(Path.GetDirectoryName(filenameZipEncrypted),
                     Path.GetFileName(filenameZipEncrypted).Replace("_Payload", "_Payload_decrypted.zip"));
-                AesManager.DecryptFile(filenameZipEncrypted, decryptedZipfilename, hash, salt);
+                AesManager.DecryptFile(filenameZipEncrypted, decryptedZipfilename, aesKey, aesIv);
 
                 // unpack root file   
                 List<string> result = ZipManager.ExtractArchive(decryptedZipfilename);
@@ -730,11 +728,11 @@ namespace RENBERIO.Fatca
                 if (fileKeyZip != null)
                     fileKeyZip = null;
 
-                if (hash != null)
-                    hash = null;
+                if (aesKey != null)
+                    aesKey = null;
 
-                if (salt != null)
-                    salt = null;
+                if (aesIv != null)
+                    aesIv = null;
             }            
         }
         

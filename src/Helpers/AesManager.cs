@@ -11,15 +11,9 @@ namespace RENBERIO.Fatca.Helpers {
     public const int KeySize = 256;
 
     public static byte[] GenerateRandomKey(int length) {
-      return GenerateRandomKey(length, false);
-    }
-
-    public static byte[] GenerateRandomKey(int length, bool emptyBytes) {
       var key = new byte[length];
-      if (!emptyBytes) {
-        using (var rng = new RNGCryptoServiceProvider()) {
-          rng.GetBytes(key);
-        }
+      using (var rng = new RNGCryptoServiceProvider()) {
+        rng.GetBytes(key);
       }
 
       return key;
