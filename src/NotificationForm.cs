@@ -76,7 +76,7 @@ namespace RENBERIO.Fatca
                 FolderBrowserDialog foldBrowseDlg = new FolderBrowserDialog();
                 if (foldBrowseDlg.ShowDialog() == DialogResult.OK)
                 {
-                    string myArchlPath = foldBrowseDlg.SelectedPath;
+                    string myArchFolderPath = foldBrowseDlg.SelectedPath;
 
                     // A new directory with a random name is used because CreateFromDirectory packs
                     // everything in the folder. Only the two files written below should end up in
@@ -115,7 +115,7 @@ namespace RENBERIO.Fatca
                         // The archive name follows from the same name, so "notice_ABC.xml" gives
                         // "notice_ABC_b2.zip". The archive holds "notice_ABC.xml" and
                         // "notice_ABC.xml.html".
-                        string myArchZipPath = Path.Combine(myArchlPath, fileToArchive.Replace(".xml","_b2") + ".zip");
+                        string myArchZipPath = Path.Combine(myArchFolderPath, fileToArchive.Replace(".xml","_b2") + ".zip");
 
                         // ZipFile.CreateFromDirectory throws if the target file already exists, so
                         // an earlier archive with the same name is removed first and replaced.
@@ -438,18 +438,18 @@ namespace RENBERIO.Fatca
             AddText("Количество объединенных записей в отчете", _validFileNotification.OriginalFileProcessingDataGrp.PooledReportRecordCnt);
         }
 
-        private void AddError(object obj1, object obj2)
+        private void AddError(object attrName, object attrValue)
         {
-            AddColoredText(obj1, obj2, Color.Black, ErrorColor);
+            AddColoredText(attrName, attrValue, Color.Black, ErrorColor);
         }
 
         /// <summary>
         /// Colors both cells of the new row and returns its index, so callers can change the row
         /// after more rows are added.
         /// </summary>
-        private int AddColoredText(object obj1, object obj2, Color foreColor, Color backColor)
+        private int AddColoredText(object attrName, object attrValue, Color foreColor, Color backColor)
         {
-            int rowIndex = dataGridView.Rows.Add(obj1, obj2);
+            int rowIndex = dataGridView.Rows.Add(attrName, attrValue);
             dataGridView.Rows[rowIndex].Cells[0].Style.BackColor = backColor;
             dataGridView.Rows[rowIndex].Cells[0].Style.ForeColor = foreColor;
             dataGridView.Rows[rowIndex].Cells[1].Style.BackColor = backColor;
@@ -462,9 +462,9 @@ namespace RENBERIO.Fatca
         /// Rows added here keep the default style, so they appear without a background in the HTML
         /// copy.
         /// </summary>
-        private void AddText(object str1, object str2)
+        private void AddText(object attrName, object attrValue)
         {
-            dataGridView.Rows.Add(str1, str2);
+            dataGridView.Rows.Add(attrName, attrValue);
         }
 
         /// <summary>
